@@ -109,7 +109,9 @@ namespace Inventory
                 strCompanyPath = aca.Company.Replace(' ', '_');
             }
             
-            return Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\" + strCompanyPath + @"\" + EnumDesc.GetDescription(_BatchType);
+            string strFolder = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), strCompanyPath);
+            System.IO.Directory.CreateDirectory(strFolder);
+            return System.IO.Path.Combine(strFolder, EnumDesc.GetDescription(_BatchType));
         }
     }
 }
