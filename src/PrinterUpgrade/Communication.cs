@@ -140,7 +140,7 @@ namespace Inventory
                     }
                     else
                     {
-                        Thread.Sleep(100);
+                        throw new CommException(null, "Connection closed before the full answer");
                     }
                 }
             }

@@ -5,6 +5,8 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
 using Inventory;
 using Xunit;
 
@@ -135,6 +137,27 @@ namespace Inventory.Tests
 
             Assert.Throws<SocketException>(() => comm.SendBatch());
             Assert.Equal(1, _batch.GetLineCount());
+        }
+
+        [Fact]
+        public void ServerHangingUpBeforeTheAnswerThrows()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Communication comm = Connect("secret");
+            comm.Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Queue(comm, QueryBase.ePacketType.QUERY, "Item SKU = 1001");
+            Task send = Task.Run(() => comm.SendQuery());
+
+            using (TcpClient client = listener.AcceptTcpClient())
+            {
+                client.GetStream().Read(new byte[4096], 0, 4096);
+                client.GetStream().Write(Encoding.UTF8.GetBytes("100 OK\r"), 0, 7);
+            }
+            listener.Stop();
+
+            Assert.Equal(0, Task.WaitAny(new Task[] { send }, 10000));
+            Assert.IsType<Communication.CommException>(send.Exception.InnerException);
         }
 
         [Theory]
