@@ -18,7 +18,7 @@ namespace Inventory
 
         public override string ToString()
         {
-            if (_rowItem.SubSystem == 2)
+            if (_rowItem.SubSystem == (int)Global.Subsystem.Textbook)
             {
                 return EnumDesc.GetDescription((Global.TextbookType)_rowItem.BookType);
             }
