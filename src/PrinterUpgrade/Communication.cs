@@ -72,12 +72,12 @@ namespace Inventory
                             ".PASS {1}\r" +
                             ".APP WELTERENWinC#3 {2}\r", User, Password, Assembly.GetExecutingAssembly().GetName().Version);
 
-            BatchFile _batchFile = new BatchFile(BatchFile.BatchType.Inventory);
+            BatchFile batchFile = new BatchFile(BatchFile.BatchType.Inventory);
 
             string data;
             while (true)
             {
-                data = _batchFile.ReadLine();
+                data = batchFile.ReadLine();
                 if (data.Length == 0)
                 {
                     return;
@@ -92,7 +92,7 @@ namespace Inventory
                 }
                 catch (Exception e)
                 {
-                    _batchFile.AddToBatch(data);
+                    batchFile.AddToBatch(data);
                     throw e;
                 }
             }
@@ -381,9 +381,9 @@ namespace Inventory
 
         private void SaveToFile(string strQuery)
         {
-            BatchFile _batchFile = new BatchFile(BatchFile.BatchType.Inventory);
+            BatchFile batchFile = new BatchFile(BatchFile.BatchType.Inventory);
 
-            _batchFile.AddToBatch(strQuery);
+            batchFile.AddToBatch(strQuery);
         }
 
         private string ReadFromFile()
