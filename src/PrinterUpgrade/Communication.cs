@@ -86,9 +86,7 @@ namespace Inventory
                 try
                 {
 
-                    string str = sb.ToString() + data;
-
-                    SendToServer(str);
+                    SendToServer(sb.ToString() + data);
                 }
                 catch (Exception e)
                 {
